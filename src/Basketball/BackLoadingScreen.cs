@@ -1,10 +1,8 @@
 using System;
 using System.ComponentModel;
 using MelraRel.Android.GameFramework;
-using MelraRel.Android.GameFramework.Global;
 using MelraRel.Android.GameFramework.UI;
 using MelraRel.Android.GameFramework.UI.Control;
-using MelraRel.Android.GameFramework.UI.Drawing;
 using MelraRel.Android.GameFramework.XNA.Graphics;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
@@ -12,15 +10,10 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.GamerServices;
-using MelraRel.Android.GameFramework.UI.Drawable;
 using MelraRel.Android.GameFramework.Sprite;
 using System.Runtime.Serialization.Json;
-using MelraRel.Android.GameFramework.Integration;
-using MelraRel.Basketball.Sprite;
 namespace MelraRel.Basketball
 {
     /// <summary>
@@ -44,6 +37,7 @@ namespace MelraRel.Basketball
             BackKeyPressed += new EventHandler<CancelEventArgs>(SplashScreen_BackKeyPressed);
             // This manager is rooted at the "Content" folder and uses the game's shared services.
             contentManager = new ContentManager(Main.Current.Services, "Content");
+            Arial_14_Font = contentManager.Load<SpriteFont>(Resources.F_Arial_14);
             // create layer
             Layer layer = CreateLayer();
             layer.ZIndex = 1;
@@ -201,7 +195,7 @@ namespace MelraRel.Basketball
                         Main.Current.restore = true;
                         base.Navigate(new GameOverScreen());
                         break;
-                    case "HighscoreScreen":
+                    case "BasketballHighScoreScreen":
                         Main.Current.restore = false;
                         base.Navigate(new BasketballHighScoreScreen());
                         break;

@@ -1,7 +1,6 @@
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
-using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.OS;
@@ -9,7 +8,6 @@ using MelraRel.Android.GameFramework;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using MelraRel.Android.GameFramework.XNA.Ad.Helpers;
-using MelraRel.Android.GameFramework.Storages;
 using MelraRel.Basketball;
 
 using ApplicationInfo = Android.Content.PM.ApplicationInfo;

@@ -259,7 +259,7 @@ namespace MelraRel.Basketball
                             Main.Current.restore = true;
                             Navigate(new GameOverScreen());
                             break;
-                        case "HighscoreScreen":
+                        case "BasketballHighScoreScreen":
                             Main.Current.restore = false;
                             Navigate(new BasketballHighScoreScreen());
                             break;

@@ -4,12 +4,8 @@ using System.Linq;
 using System.Linq.Expressions;
 using MelraRel.Android.GameFramework.XNA;
 using MelraRel.Android.GameFramework;
-using MelraRel.Android.GameFramework.XNA.AEGameEvent;
 using MelraRel.Android.GameFramework.UI;
-using MelraRel.Android.GameFramework.Storages;
-using MelraRel.Android.GameFramework.XNA.AEScore;
 using MelraRel.Android.GameFramework.XNA.AEHighScore;
-using MelraRel.Android.GameFramework.Notifications;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
@@ -113,36 +109,36 @@ namespace MelraRel.Basketball
 
         protected override void LoadContent ()
         {
-            DefaultFont = Content.Load<SpriteFont> (global::Basketball.Resources.F_main);
+            DefaultFont = Content.Load<SpriteFont> (Resources.F_main);
             // Characters the font lacks are drawn as '*' instead of throwing during text drawing.
             DefaultFont.DefaultCharacter= '*';
-            backgroundSong = Content.Load<Song> (global::Basketball.Resources.A_background);
-            AudioManager.Current.AddSoundEffect ("button_click", Content.Load<SoundEffect> (global::Basketball.Resources.A_button_click));
-            AudioManager.Current.AddSoundEffect ("landing", Content.Load<SoundEffect> (global::Basketball.Resources.A_landing));
-            AudioManager.Current.AddSoundEffect ("goal", Content.Load<SoundEffect> (global::Basketball.Resources.A_goal));
-            AudioManager.Current.AddSoundEffect ("timeout", Content.Load<SoundEffect> (global::Basketball.Resources.A_timeout));
-            AudioManager.Current.AddSoundEffect ("gameover", Content.Load<SoundEffect> (global::Basketball.Resources.A_gameover));
-            AudioManager.Current.AddSoundEffect ("newrecord", Content.Load<SoundEffect> (global::Basketball.Resources.A_newrecord));
+            backgroundSong = Content.Load<Song> (Resources.A_background);
+            AudioManager.Current.AddSoundEffect ("button_click", Content.Load<SoundEffect> (Resources.A_button_click));
+            AudioManager.Current.AddSoundEffect ("landing", Content.Load<SoundEffect> (Resources.A_landing));
+            AudioManager.Current.AddSoundEffect ("goal", Content.Load<SoundEffect> (Resources.A_goal));
+            AudioManager.Current.AddSoundEffect ("timeout", Content.Load<SoundEffect> (Resources.A_timeout));
+            AudioManager.Current.AddSoundEffect ("gameover", Content.Load<SoundEffect> (Resources.A_gameover));
+            AudioManager.Current.AddSoundEffect ("newrecord", Content.Load<SoundEffect> (Resources.A_newrecord));
 
-            AudioManager.Current.AddSoundEffect ("alarm", Content.Load<SoundEffect> (global::Basketball.Resources.A_alarm));
-            AudioManager.Current.AddSoundEffect ("hithoop", Content.Load<SoundEffect> (global::Basketball.Resources.A_hithoop));
-            AudioManager.Current.AddSoundEffect ("hitwall", Content.Load<SoundEffect> (global::Basketball.Resources.A_hitwall));
-            AudioManager.Current.AddSoundEffect ("start", Content.Load<SoundEffect> (global::Basketball.Resources.A_start));
+            AudioManager.Current.AddSoundEffect ("alarm", Content.Load<SoundEffect> (Resources.A_alarm));
+            AudioManager.Current.AddSoundEffect ("hithoop", Content.Load<SoundEffect> (Resources.A_hithoop));
+            AudioManager.Current.AddSoundEffect ("hitwall", Content.Load<SoundEffect> (Resources.A_hitwall));
+            AudioManager.Current.AddSoundEffect ("start", Content.Load<SoundEffect> (Resources.A_start));
 
-            AudioManager.Current.AddSoundEffect ("shoot", Content.Load<SoundEffect> (global::Basketball.Resources.A_shoot));
+            AudioManager.Current.AddSoundEffect ("shoot", Content.Load<SoundEffect> (Resources.A_shoot));
    			
-   			AudioManager.Current.AddSoundEffect ("wowo", Content.Load<SoundEffect> (global::Basketball.Resources.A_wowo));
-   			AudioManager.Current.AddSoundEffect ("plause", Content.Load<SoundEffect> (global::Basketball.Resources.A_plause));
+   			AudioManager.Current.AddSoundEffect ("wowo", Content.Load<SoundEffect> (Resources.A_wowo));
+   			AudioManager.Current.AddSoundEffect ("plause", Content.Load<SoundEffect> (Resources.A_plause));
    			
-   			AudioManager.Current.AddSoundEffect ("splash", Content.Load<SoundEffect> (global::Basketball.Resources.A_splash));
+   			AudioManager.Current.AddSoundEffect ("splash", Content.Load<SoundEffect> (Resources.A_splash));
    			AudioManager.Current.IsPlaySounds = true; 
             
 
             // Each mode has an index, a leaderboard key and a display name. Classic ranks higher
             // scores first. The two challenges are timed, so lower stopwatch times rank first.
-            GameModes = new GameMode [] { new GameMode (0, "Basketball_Score_Android", global::Basketball.Resources.M_classic, Order.Descending, ScoreFormat.NoFormating) ,
-                new GameMode (1, "Basketball_50_Android", global::Basketball.Resources.M_challenge50, Order.Ascending, ScoreFormat.UseStopwatch),
-                new GameMode (2, "Basketball_100_Android", global::Basketball.Resources.M_challenge100, Order.Ascending, ScoreFormat.UseStopwatch)
+            GameModes = new GameMode [] { new GameMode (0, "Basketball_Score_Android", Resources.M_classic, Order.Descending, ScoreFormat.NoFormating) ,
+                new GameMode (1, "Basketball_50_Android", Resources.M_challenge50, Order.Ascending, ScoreFormat.UseStopwatch),
+                new GameMode (2, "Basketball_100_Android", Resources.M_challenge100, Order.Ascending, ScoreFormat.UseStopwatch)
                     
             };
             // Classic is the default, which matches Config.CurrentMode set in the constructor.

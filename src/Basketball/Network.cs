@@ -2,7 +2,6 @@ using System;
 using MelraRel.Android.GameFramework;
 using MelraRel.Android.GameFramework.Sprite;
 using MelraRel.Android.GameFramework.XNA.Graphics;
-using MelraRel.Basketball.Languages.translator;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
