@@ -59,7 +59,7 @@ namespace Microsoft.Xna.Framework
         internal static void ReleaseAllTouches()
         {
             var window = typeof(TouchPanel).GetField("PrimaryWindow", Hidden).GetValue(null);
-            var state = window.GetType().GetProperty("TouchPanelState", Hidden).GetValue(window);
+            var state = typeof(GameWindow).GetField("TouchPanelState", Hidden).GetValue(window);
             state.GetType().GetMethod("ReleaseAllTouches", Hidden).Invoke(state, null);
             if (fingerDown) ignoreUntilUp = true;
             fingerDown = false;

@@ -8,7 +8,7 @@ namespace MelraRel.Android.GameFramework.XNA.Graphics
     {
         public AESpriteBatch(GraphicsDevice graphicsDevice) : base(graphicsDevice) { }
 
-        public new void Begin(SpriteSortMode sortMode = SpriteSortMode.Deferred, BlendState blendState = null)
+        public void Begin(SpriteSortMode sortMode = SpriteSortMode.Deferred, BlendState blendState = null)
         {
             base.Begin(sortMode, blendState, transformMatrix: AEGame.ScreenMatrix);
         }

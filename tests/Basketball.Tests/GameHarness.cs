@@ -1,0 +1,82 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using Android.App;
+using MelraRel.Android.GameFramework.UI;
+using MelraRel.Basketball;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Basketball.Tests
+{
+    /// <summary>
+    /// Starts the app as the host does and runs a script on the game thread, one step a frame, until
+    /// the script ends; then the game exits. A touch is put on MonoGame's touch panel as a finger does.
+    /// </summary>
+    public static class GameHarness
+    {
+        const int MaxFrames = 30 * 60;
+
+        public static void Run(Func<Main, IEnumerable> script)
+        {
+            Exception error = null;
+            IEnumerator steps = null;
+            int frames = 0;
+            ActivityDriver.Frame = game =>
+            {
+                try
+                {
+                    steps ??= script((Main)game).GetEnumerator();
+                    if (!steps.MoveNext()) game.Exit();
+                    else if (++frames > MaxFrames) throw new TimeoutException("the script did not end in " + MaxFrames + " frames");
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                    game.Exit();
+                }
+            };
+            try
+            {
+                ActivityDriver.Start(typeof(BasketballActivity));
+            }
+            finally
+            {
+                ActivityDriver.Frame = null;
+            }
+            if (error != null) throw new Exception("script failed", error);
+        }
+
+        /// <summary>Frames until the condition holds.</summary>
+        public static IEnumerable Until(Func<bool> condition)
+        {
+            while (!condition()) yield return null;
+        }
+
+        public static IEnumerable Frames(int count)
+        {
+            for (int i = 0; i < count; i++) yield return null;
+        }
+
+        public static IEnumerable UntilFocus<T>(Main main) where T : GameScreen => Until(() => main.Screens.FocusScreen is T);
+
+        static readonly MethodInfo addEvent = typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.NonPublic | BindingFlags.Static, null,
+            new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) }, null);
+
+        public static void Touch(TouchLocationState state, float x, float y) => addEvent.Invoke(null, new object[] { 7, state, new Vector2(x, y) });
+
+        /// <summary>A finger down on (x, y) and up again a few frames later.</summary>
+        public static IEnumerable Tap(float x, float y)
+        {
+            Touch(TouchLocationState.Pressed, x, y);
+            yield return null;
+            yield return null;
+            Touch(TouchLocationState.Released, x, y);
+            yield return null;
+            yield return null;
+        }
+    }
+}
