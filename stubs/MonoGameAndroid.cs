@@ -45,9 +45,13 @@ namespace Microsoft.Xna.Framework
 
         HostInput(Game game) : base(game) { }
 
+        // Ended games are kept: MonoGame's finalizer of a Game clears state the next game uses.
+        static readonly System.Collections.Generic.List<Game> games = new System.Collections.Generic.List<Game>();
+
         internal static void Attach()
         {
             var game = (Game)typeof(Game).GetProperty("Instance", Hidden).GetValue(null);
+            games.Add(game);
             game.Components.Add(new HostInput(game));
             // The phone's screen is a 480x800 window here: a full-screen mode switch fails under Xvfb.
             var graphics = (GraphicsDeviceManager)game.Services.GetService(typeof(IGraphicsDeviceManager));
