@@ -6,6 +6,7 @@ using Android.App;
 using MelraRel.Android.GameFramework.UI;
 using MelraRel.Basketball;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -67,6 +68,29 @@ namespace Basketball.Tests
             new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) }, null);
 
         public static void Touch(TouchLocationState state, float x, float y) => addEvent.Invoke(null, new object[] { 7, state, new Vector2(x, y) });
+
+        /// <summary>A key (Escape is Android's Back, Home its Home) held for a few frames.</summary>
+        public static IEnumerable PressKey(Keys key)
+        {
+            var keys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            keys.Add(key);
+            yield return null;
+            yield return null;
+            keys.Remove(key);
+            yield return null;
+        }
+
+        public static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+
+        /// <summary>From the main menu through Play and the mode card at (x, y) to the game in play.</summary>
+        public static IEnumerable StartPlaying(float x, float y)
+        {
+            foreach (var _ in Until(() => Main.Current.Screens.FocusScreen is MainMenuScreen)) yield return _;
+            foreach (var _ in Tap(240, 510)) yield return _;
+            foreach (var _ in Tap(x, y)) yield return _;
+            foreach (var _ in Until(() => Main.Current.Screens.FocusScreen is GameplayScreen)) yield return _;
+        }
 
         /// <summary>A finger down on (x, y) and up again a few frames later.</summary>
         public static IEnumerable Tap(float x, float y)
