@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using Android.App;
+using MelraRel.Android.GameFramework;
 using MelraRel.Android.GameFramework.UI;
 using MelraRel.Basketball;
 using Microsoft.Xna.Framework;
@@ -20,6 +21,12 @@ namespace Basketball.Tests
     public static class GameHarness
     {
         const int MaxFrames = 30 * 60;
+
+        // The rating prompt pops up over the menu on the fifth start: it counts as answered, unless a
+        // test forgets it.
+        static GameHarness() => StateManager.Shared.Set("isRating", true);
+
+        public static void ForgetRatingPrompt() => StateManager.Shared.Remove("isRating");
 
         public static void Run(Func<Main, IEnumerable> script)
         {

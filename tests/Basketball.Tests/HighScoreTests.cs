@@ -23,6 +23,7 @@ namespace Basketball.Tests
                 foreach (var _ in UntilFocus<MainMenuScreen>(Main.Current)) yield return _;
                 var modes = Main.Current.GameModes;
                 BasketLeaderboard.Current.Clear(modes[0]);
+                BasketLeaderboard.Current.Clear(modes[1]);
                 BasketLeaderboard.Current.Save(new BasketGameData { Mode = modes[0], Score = 30, Nickname = "Ann" });
                 BasketLeaderboard.Current.Save(new BasketGameData { Mode = modes[0], Score = 45, Nickname = "Bo" });
                 BasketLeaderboard.Current.Save(new BasketGameData { Mode = modes[1], Score = 80, Nickname = "Cy" });

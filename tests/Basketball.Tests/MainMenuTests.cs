@@ -38,7 +38,7 @@ namespace Basketball.Tests
         public void TheRatingPromptShowsOnTheFifthRunOnly()
         {
             StateManager.Shared.Set("runCount", 4);
-            StateManager.Shared.Remove("isRating");
+            ForgetRatingPrompt();
             Run(main => UntilFocus<RatingConfirmScreen>(main));
 
             StateManager.Shared.Set("runCount", 4);
