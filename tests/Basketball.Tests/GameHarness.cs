@@ -26,6 +26,22 @@ namespace Basketball.Tests
         // test forgets it.
         static GameHarness() => StateManager.Shared.Set("isRating", true);
 
+        // Kept: MonoGame's finalizer of a Game clears state the running games use.
+        static Main idle;
+
+        /// <summary>A Main with its game modes, for the classes that read them, without running it.</summary>
+        public static Main AnyMain()
+        {
+            var main = Main.Current ?? (idle = new Main());
+            main.GameModes ??= new[]
+            {
+                new GameMode(0, "Basketball_Score_Android", "Classic", Order.Descending, ScoreFormat.NoFormating),
+                new GameMode(1, "Basketball_50_Android", "Challenge50", Order.Ascending, ScoreFormat.UseStopwatch),
+                new GameMode(2, "Basketball_100_Android", "Challenge100", Order.Ascending, ScoreFormat.UseStopwatch),
+            };
+            return main;
+        }
+
         public static void ForgetRatingPrompt() => StateManager.Shared.Remove("isRating");
 
         public static void Run(Func<Main, IEnumerable> script)

@@ -9,14 +9,11 @@ namespace Basketball.Tests
 {
     public class StateManagerTests
     {
-        // Kept: MonoGame's finalizer of a Game clears state the running games use.
-        static readonly Main main = Main.Current ?? new Main();
-
         [Fact]
         public void AVariableBankAndAListOfGameDataComeBackFromStorage()
         {
             var mode = new GameMode(1, "Basketball_50_Android", "Challenge50", Order.Ascending, ScoreFormat.UseStopwatch);
-            main.GameModes ??= new[] { mode };
+            GameHarness.AnyMain();
             var store = new StateManager("__StateManagerTests");
             store.Set("bank", new VariableBank { Level = 4, Score = 61, ballPositions = new[] { new AEVector3(1, 2, 3) } });
             store.Set("list", new List<BasketGameData> { new BasketGameData { Mode = mode, Nickname = "Ann", Score = 75, made = 50 } });
