@@ -13,7 +13,7 @@ namespace Basketball.Tests
     public class GameplayTests
     {
         [Fact]
-        public void ASwipeFromABallToTheHoopScoresAndTimeUpBelowThePassScoreEndsTheGame()
+        public void ASwipeFromABallToTheHoopScoresTheLevelPassesAtItsScoreAndTimeUpBelowItEndsTheGame()
         {
             Run(main => Script());
 
@@ -35,6 +35,15 @@ namespace Basketball.Tests
                 Assert.Equal(1, bank.ShootCounter);
                 Assert.Equal(1, bank.Goals);
                 Assert.Contains(bank.Score, new[] { 2, 3 });
+
+                bank.Score += 30;
+                bank.Time = 1;
+                foreach (var _ in UntilFocus<TransitionScreen>(Main.Current)) yield return _;
+                foreach (var _ in Frames(100)) yield return _;
+                foreach (var _ in Tap(240, 527)) yield return _;
+                Assert.IsType<GameplayScreen>(Main.Current.Screens.FocusScreen);
+                Assert.Equal(2, Config.Level);
+                Assert.Equal(25, bank.Time);
 
                 bank.Time = 1;
                 foreach (var _ in UntilFocus<GameOverScreen>(Main.Current)) yield return _;
