@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using MelraRel.Android.GameFramework.Input;
 using MelraRel.Android.GameFramework.UI;
 using MelraRel.Android.GameFramework.XNA.Graphics;
