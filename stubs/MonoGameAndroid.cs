@@ -2,7 +2,8 @@
 // DisplayOrientation.PortraitUp, TouchPanel.ReleaseAllTouches) on DesktopGL, and for the phone's
 // touchscreen and Home button: the left mouse button is one finger on MonoGame's TouchPanel, and the
 // Home key leaves the app as Android does (the game is deactivated, its loop ends, and the
-// ActivityDriver pauses and resumes the activity). MonoGame keeps the calls this needs internal, so
+// ActivityDriver pauses and resumes the activity). A game that ends by Exit is deactivated too, as
+// Android pauses an app that is left. MonoGame keeps the calls this needs internal, so
 // they are reached by reflection.
 using System;
 using System.Reflection;
@@ -53,6 +54,8 @@ namespace Microsoft.Xna.Framework
             var game = (Game)typeof(Game).GetProperty("Instance", Hidden).GetValue(null);
             games.Add(game);
             game.Components.Add(new HostInput(game));
+            // Of the type Main already subscribes with: delegates of two types can't be combined.
+            game.Exiting += new EventHandler<EventArgs>((s, e) => Deactivate(game));
             // The phone's screen is a 480x800 window here: a full-screen mode switch fails under Xvfb.
             var graphics = (GraphicsDeviceManager)game.Services.GetService(typeof(IGraphicsDeviceManager));
             graphics.IsFullScreen = false;
@@ -95,10 +98,16 @@ namespace Microsoft.Xna.Framework
         /// <summary>Android's Home: the game is deactivated through MonoGame's own path, then its loop ends.</summary>
         internal void LeaveByHome()
         {
-            var platform = typeof(Game).GetField("Platform", Hidden).GetValue(Game);
-            platform.GetType().GetProperty("IsActive", Hidden).SetValue(platform, false);
+            Deactivate(Game);
             ActivityDriver.LeftByHome = true;
             Game.Exit();
+        }
+
+        /// <summary>Through MonoGame's own path: Deactivated is raised only if the game was still active.</summary>
+        static void Deactivate(Game game)
+        {
+            var platform = typeof(Game).GetField("Platform", Hidden).GetValue(game);
+            platform.GetType().GetProperty("IsActive", Hidden).SetValue(platform, false);
         }
     }
 }

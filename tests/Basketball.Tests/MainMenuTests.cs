@@ -54,5 +54,24 @@ namespace Basketball.Tests
 
             Assert.False(prompted);
         }
+
+        [Fact]
+        public void LeavingByTheQuitDialogsExitSavesTheStartCount()
+        {
+            StateManager.Shared.Set("runCount", 40);
+            Run(main => Script());
+
+            // Not ended by the script: only the dialog's Exit ends this game.
+            IEnumerable Script()
+            {
+                foreach (var _ in UntilFocus<MainMenuScreen>(Main.Current)) yield return _;
+                foreach (var _ in PressKey(Keys.Escape)) yield return _;
+                foreach (var _ in Tap(243, 549)) yield return _;
+                foreach (var _ in Frames(30)) yield return _;
+                throw new System.Exception("Exit did not end the game");
+            }
+
+            Assert.Equal(41, new StateManager("__AEState").Get<int>("runCount"));
+        }
     }
 }
