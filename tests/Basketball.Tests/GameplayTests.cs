@@ -23,8 +23,11 @@ namespace Basketball.Tests
                 var bank = Main.Current.variableBank;
                 Assert.Equal(40, bank.Time);
                 var gameplay = (GameplayScreen)Main.Current.Screens.FocusScreen;
-                var ball = Field<Ball[]>(gameplay, "balls")[0];
+                var balls = Field<Ball[]>(gameplay, "balls");
+                var ball = balls[0];
                 var start = ball.getScreenPosition();
+                // Where the balls stood, for a shot that doesn't score (seen once in CI, not reproduced).
+                string layout = string.Join(" ", System.Array.ConvertAll(balls, b => b.RealCurrentPosition.toString()));
                 Touch(TouchLocationState.Pressed, start.x, start.y);
                 yield return null;
                 yield return null;
@@ -33,7 +36,7 @@ namespace Basketball.Tests
                 Touch(TouchLocationState.Released, 240, 200);
                 foreach (var _ in Frames(90)) yield return _;
                 Assert.Equal(1, bank.ShootCounter);
-                Assert.Equal(1, bank.Goals);
+                Assert.True(bank.Goals == 1, "no goal from the balls at " + layout);
                 Assert.Contains(bank.Score, new[] { 2, 3 });
 
                 bank.Score += 30;
