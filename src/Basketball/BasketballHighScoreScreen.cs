@@ -200,9 +200,8 @@ namespace MelraRel.Basketball
             foreach (var data in datas)
             {
                 var l = new Label();
-                // A time score of 95 shows as 01:35; ToLocalTime applies the device offset before
-                // formatting.
-                l.Text = (modeIndex == 0) ? data.Score.ToString() : converted.AddSeconds(data.Score).ToLocalTime().ToString("mm:ss");
+                // A time score of 95 shows as 01:35, whatever the device's time zone.
+                l.Text = (modeIndex == 0) ? data.Score.ToString() : converted.AddSeconds(data.Score).ToString("mm:ss");
                 l.Color = Color.White;
                 // Rows are 37 pixels apart from y 276, so the eighth row sits at y 535.
                 l.Position = new Vector2(400, 276 + index * 37) + nickOffset;

@@ -1414,9 +1414,8 @@ namespace MelraRel.Basketball
             {
                 spriteBatch.DrawString(scoreFont, string.Format("{0}", variableBank.Score.ToString("000")), scorePosition2, color);
                 spriteBatch.DrawString(smallScoreFont, variableBank.ModeNo == 1 ? "050" : "100", goalScorePos2, new Color(255, 173, 69));
-                // Time is seconds from the Unix epoch, shown as mm:ss. ToLocalTime could shift the
-                // minutes in time zones with a non-whole-hour offset.
-                spriteBatch.DrawString(timeFont40, converted.AddSeconds(variableBank.Time).ToLocalTime().ToString("mm:ss"), timePosition2, color);
+                // Time is seconds from the Unix epoch, shown as mm:ss.
+                spriteBatch.DrawString(timeFont40, converted.AddSeconds(variableBank.Time).ToString("mm:ss"), timePosition2, color);
             }
 
             if (variableBank.GoalsContinue >= 3)

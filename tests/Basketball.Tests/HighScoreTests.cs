@@ -1,8 +1,10 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using MelraRel.Android.GameFramework;
 using MelraRel.Android.GameFramework.UI;
+using MelraRel.Android.GameFramework.UI.Control;
 using MelraRel.Android.GameFramework.XNA.AEHighScore;
 using MelraRel.Basketball;
 using MelraRel.WP7.GameFramework;
@@ -16,7 +18,11 @@ namespace Basketball.Tests
         [Fact]
         public void TheLocalBoardShowsSavedGamesAndResetClearsTheShownModeOnly()
         {
-            Run(main => Script());
+            // Half an hour off UTC: a time score must show the same minutes there.
+            Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+            TimeZoneInfo.ClearCachedData();
+            try { Run(main => Script()); }
+            finally { Environment.SetEnvironmentVariable("TZ", null); TimeZoneInfo.ClearCachedData(); }
 
             IEnumerable Script()
             {
@@ -39,6 +45,9 @@ namespace Basketball.Tests
                 Assert.Empty(rows);
                 Assert.Empty(BasketLeaderboard.Current.GetList(modes[0]));
                 Assert.Single(BasketLeaderboard.Current.GetList(modes[1]));
+
+                foreach (var _ in Tap(190, 195)) yield return _;
+                Assert.Equal("01:20", ((Label)rows[0]).Text);
             }
         }
 
