@@ -59,7 +59,8 @@ namespace MelraRel.Basketball.Engine
             float h = lv.y - lv.z;
             float i = (CH * h) / (CG);
 
-            ov.y = (CG - (1 - (float)Math.Sqrt(h / CG)) * (CG));
+            // At full depth float rounding can leave h a hair above CG; that is still full depth.
+            ov.y = (CG - (float)Math.Sqrt(Math.Max(0, 1 - h / CG)) * (CG));
             ov.x = (lv.x - i) / (EF / 2 - i) * (EF / 2);
         }
 
