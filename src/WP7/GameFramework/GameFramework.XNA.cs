@@ -68,6 +68,8 @@ namespace MelraRel.WP7.GameFramework
 			
             // This binds the back buffer, not whatever target the caller had bound before.
             graphics.SetRenderTarget(null);
+            sprite.Dispose();
+            t.Dispose();
             return back;
         }
     }
