@@ -71,7 +71,7 @@ namespace MelraRel.WP7.GameFramework
 							var bytes = data as byte[];
 			        		isfs.Write(bytes, 0, bytes.Length);
 						}
-						else if(typeof(T) == typeof(Stream))
+						else if(typeof(Stream).IsAssignableFrom(typeof(T)))
 						{
 							var stream = data as Stream;
 						
