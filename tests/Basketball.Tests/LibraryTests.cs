@@ -32,7 +32,7 @@ namespace Basketball.Tests
 
             var stream = new MemoryStream(new byte[] { 9, 8, 7 });
             stream.Position = 2;
-            Assert.True(IsolatedStorageHelper.Save<Stream>("LibTests/stream", stream));
+            Assert.True(IsolatedStorageHelper.Save("LibTests/stream", stream));
             using (var read = IsolatedStorageHelper.Get<Stream>("LibTests/stream"))
                 Assert.Equal(3, read.Length);
 
@@ -123,13 +123,23 @@ namespace Basketball.Tests
             Assert.Equal(0.5f, PerspectiveTransform.getScaleRatio(new AEVector3(0, 200, 0)), 3);
 
             var real = new AEVector3();
-            // Back from the screen at the hoop's depth, as the aim does it: y is the height h + z.
+            // Back from the screen, as the aim does it at the hoop's depth: y is the height h + z.
             PerspectiveTransform.fromRealToScreen(new AEVector3(100, 200, 30), screen);
             screen.y = 800 - screen.y;
             PerspectiveTransform.fromScreenToReal(screen, real);
             Assert.Equal(100f, real.x, 2);
             Assert.Equal(200f, real.y, 2);
             Assert.Equal(30f, real.z, 2);
+            PerspectiveTransform.fromRealToScreen(new AEVector3(100, 100, 30), screen);
+            screen.y = 800 - screen.y;
+            PerspectiveTransform.fromScreenToReal(screen, real);
+            Assert.Equal(100f, real.x, 2);
+            Assert.Equal(100f, real.y, 2);
+            // The aim on every third level, where the hoop's h + z less z comes out above full depth.
+            float backWallHeight = 0.65f, hoopHeight = 800 * backWallHeight * 0.559f;
+            PerspectiveTransform.setPerspective(480, 240, (1f - backWallHeight) * 800 - 21, 800);
+            PerspectiveTransform.fromScreenToReal(new AEVector3(240, PerspectiveTransform.CG + hoopHeight, hoopHeight), real);
+            Assert.Equal(PerspectiveTransform.CG, real.y, 2);
         }
 
         [Fact]
@@ -210,6 +220,12 @@ namespace Basketball.Tests
                 Assert.InRange(pixel[0].R, 98, 102);
                 Assert.InRange(pixel[0].G, 48, 52);
                 Assert.Equal(128, pixel[0].A);
+                // A load keeps nothing on the device but the target it returns.
+                var resources = Field<IList>(main.GraphicsDevice, "_resources");
+                int before = resources.Count;
+                png.Position = 0;
+                Helper.LoadTextureStream(main.GraphicsDevice, png).Dispose();
+                Assert.Equal(before, resources.Count);
 
                 var batch = new AESpriteBatch(main.GraphicsDevice);
                 var message = new Message(source, 100, MessagePosition.BottomRight);
