@@ -212,6 +212,12 @@ namespace MelraRel.Basketball
             base.Update(elapsedTime, totalTime);
         }
 
+        public override void UnloadContent()
+        {
+            contentManager.Unload();
+            base.UnloadContent();
+        }
+
         public override void Draw(AESpriteBatch spriteBatch, TimeSpan elapsedTime, TimeSpan totalTime)
         {
             // Draw everything.

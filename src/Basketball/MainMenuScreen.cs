@@ -261,6 +261,7 @@ namespace MelraRel.Basketball
 			recommendMenuEntry.Released -= recommendMenuEntry_Released;
 			BackKeyPressed -= MenuScreen_BackKeyPressed;
 			contentManager.Unload();
+			musicBlank.Dispose();
 			base.UnloadContent();
 		}
 

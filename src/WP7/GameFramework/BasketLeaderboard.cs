@@ -218,6 +218,8 @@ namespace MelraRel.WP7.GameFramework
 					scoreText = ((double)score).ToString();
 					break;
 				case ScoreFormat.Time :
+					// Rounded to the tenth shown first, so 59.96 s carries into the minutes.
+					score = Math.Round(score, 1);
 					if (score < 3600)
 						scoreText = string.Format("{0:D2}:{1:00.0}", (int)score / 60, score % 60);
 					else
