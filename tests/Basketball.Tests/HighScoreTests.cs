@@ -18,11 +18,7 @@ namespace Basketball.Tests
         [Fact]
         public void TheLocalBoardShowsSavedGamesAndResetClearsTheShownModeOnly()
         {
-            // Half an hour off UTC: a time score must show the same minutes there.
-            Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
-            TimeZoneInfo.ClearCachedData();
-            try { Run(main => Script()); }
-            finally { Environment.SetEnvironmentVariable("TZ", null); TimeZoneInfo.ClearCachedData(); }
+            Run(main => Script());
 
             IEnumerable Script()
             {
@@ -46,7 +42,13 @@ namespace Basketball.Tests
                 Assert.Empty(BasketLeaderboard.Current.GetList(modes[0]));
                 Assert.Single(BasketLeaderboard.Current.GetList(modes[1]));
 
+                // Shown half an hour off UTC, a time score keeps its minutes. The zone is set only
+                // while the board shows it: saved games take their timestamps from the local clock.
+                Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+                TimeZoneInfo.ClearCachedData();
                 foreach (var _ in Tap(190, 195)) yield return _;
+                Environment.SetEnvironmentVariable("TZ", null);
+                TimeZoneInfo.ClearCachedData();
                 Assert.Equal("01:20", ((Label)rows[0]).Text);
             }
         }
