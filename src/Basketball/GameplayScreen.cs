@@ -1479,7 +1479,7 @@ namespace MelraRel.Basketball
                 variableBank.continuousEffectTime += elapsedTime.Milliseconds;
 
                 int j = 0;
-                float num = 0;
+                float scale = 0;
                 // Timeline: grow from 0.5x and fade in; past 600 ms shrink back toward 1.0x; hold
                 // 1200 to 1300 ms; then stop.
                 if (variableBank.continuousEffectTime > 1300)
@@ -1490,36 +1490,36 @@ namespace MelraRel.Basketball
                 else if (variableBank.continuousEffectTime > 1200)
                 {
                     j = 255;
-                    num = 1f;
+                    scale = 1f;
                 }
                 else
                 {
                     j = 255 * variableBank.continuousEffectTime / 1000;
                     if (j > 255) j = 255;
-                    num = 0.5f + (variableBank.continuousEffectTime) / 1000f;
-                    if (num > 1.1f)
+                    scale = 0.5f + (variableBank.continuousEffectTime) / 1000f;
+                    if (scale > 1.1f)
                     {
-                        num = 1.1f - ((variableBank.continuousEffectTime - 600) / 1000f);
-                        if (num < 1.0f)
+                        scale = 1.1f - ((variableBank.continuousEffectTime - 600) / 1000f);
+                        if (scale < 1.0f)
                         {
-                            num = 1f;
+                            scale = 1f;
                         }
                     }
                 }
-                spriteBatch.Draw(Continuous_goal, new Vector2(236, 381), null, new Color(255, 255, 255, j), 0, new Vector2(117, 89), num, SpriteEffects.None, 0);
+                spriteBatch.Draw(Continuous_goal, new Vector2(236, 381), null, new Color(255, 255, 255, j), 0, new Vector2(117, 89), scale, SpriteEffects.None, 0);
 
 
                 int xxx = variableBank.GoalsContinueShow;
                 int yy = xxx / 10;
                 if (yy > 0)
                 {
-                    spriteBatch.Draw(getImageB(yy), new Vector2(236 - 24 * num, 379), null, new Color(255, 255, 255, j), 0, new Vector2(28, 45), num, SpriteEffects.None, 0);
+                    spriteBatch.Draw(getImageB(yy), new Vector2(236 - 24 * scale, 379), null, new Color(255, 255, 255, j), 0, new Vector2(28, 45), scale, SpriteEffects.None, 0);
                     xxx -= 10 * yy;
-                    spriteBatch.Draw(getImageB(xxx), new Vector2(236 + 28 * num, 379), null, new Color(255, 255, 255, j), 0, new Vector2(28, 45), num, SpriteEffects.None, 0);
+                    spriteBatch.Draw(getImageB(xxx), new Vector2(236 + 28 * scale, 379), null, new Color(255, 255, 255, j), 0, new Vector2(28, 45), scale, SpriteEffects.None, 0);
                 }
                 else
                 {
-                    spriteBatch.Draw(getImageB(xxx), new Vector2(236, 379), null, new Color(255, 255, 255, j), 0, new Vector2(28, 45), num, SpriteEffects.None, 0);
+                    spriteBatch.Draw(getImageB(xxx), new Vector2(236, 379), null, new Color(255, 255, 255, j), 0, new Vector2(28, 45), scale, SpriteEffects.None, 0);
                 }
 
 
@@ -1562,7 +1562,7 @@ namespace MelraRel.Basketball
                 else
                 {
                     int tmp = 0;
-                    float num = 0;
+                    float scale = 0;
                     int tmp2 = 0;
                     int tmp3 = 0;
                     // After 1000 ms the badge drifts right and up (100 and 300 px per second).
@@ -1576,20 +1576,20 @@ namespace MelraRel.Basketball
                         if (tmp3 > 190)
                         {
                             tmp = 0;
-                            num = 0;
+                            scale = 0;
                         }
                         else
                         {
                             if (tmp < 0)
                                 tmp = 0;
-                            num = 1f - 0.5f * (variableBank.addedScoreShowedTime - 1100) / 1000f;
+                            scale = 1f - 0.5f * (variableBank.addedScoreShowedTime - 1100) / 1000f;
                         }
                     }
                     else if (variableBank.addedScoreShowedTime > 1000)
                     {
                         tmp2 = 100 * (variableBank.addedScoreShowedTime - 1000) / 1000;
                         tmp3 = 300 * (variableBank.addedScoreShowedTime - 1000) / 1000;
-                        num = 1f;
+                        scale = 1f;
                         tmp = 255;
                     }
                     else
@@ -1597,23 +1597,23 @@ namespace MelraRel.Basketball
                         tmp = 255 * variableBank.addedScoreShowedTime / 1000;
                         if (tmp > 255)
                             tmp = 255;
-                        num = (variableBank.addedScoreShowedTime + 600) / 1000f;
-                        if (num > 1)
-                            num = 1;
+                        scale = (variableBank.addedScoreShowedTime + 600) / 1000f;
+                        if (scale > 1)
+                            scale = 1;
                     }
-                    spriteBatch.Draw(Additional_score, new Vector2(365 + tmp2, 266 - tmp3), null, new Color(255, 255, 255, tmp), 0, new Vector2(76, 31), num, SpriteEffects.None, 0);
+                    spriteBatch.Draw(Additional_score, new Vector2(365 + tmp2, 266 - tmp3), null, new Color(255, 255, 255, tmp), 0, new Vector2(76, 31), scale, SpriteEffects.None, 0);
                     int score = variableBank.addedScore;
                     int score2 = score / 10;
-                    spriteBatch.Draw(scorePlus, new Vector2(365 - 35 * num + tmp2, 268 - tmp3), null, new Color(255, 255, 255, tmp), 0, new Vector2(21, 21), num, SpriteEffects.None, 0);
+                    spriteBatch.Draw(scorePlus, new Vector2(365 - 35 * scale + tmp2, 268 - tmp3), null, new Color(255, 255, 255, tmp), 0, new Vector2(21, 21), scale, SpriteEffects.None, 0);
                     if (score2 > 0)
                     {
-                        spriteBatch.Draw(getImage(score2), new Vector2(365 + tmp2 + 1 * num, 266 - tmp3), null, new Color(255, 255, 255, tmp), 0, new Vector2(22, 30), num, SpriteEffects.None, 0);
+                        spriteBatch.Draw(getImage(score2), new Vector2(365 + tmp2 + 1 * scale, 266 - tmp3), null, new Color(255, 255, 255, tmp), 0, new Vector2(22, 30), scale, SpriteEffects.None, 0);
                         score -= 10 * score2;
-                        spriteBatch.Draw(getImage(score), new Vector2(365 + 39 * num + tmp2, 266 - tmp3), null, new Color(255, 255, 255, tmp), 0, new Vector2(22, 30), num, SpriteEffects.None, 0);
+                        spriteBatch.Draw(getImage(score), new Vector2(365 + 39 * scale + tmp2, 266 - tmp3), null, new Color(255, 255, 255, tmp), 0, new Vector2(22, 30), scale, SpriteEffects.None, 0);
                     }
                     else
                     {
-                        spriteBatch.Draw(getImage(score), new Vector2(365 + 17 * num + tmp2, 266 - tmp3), null, new Color(255, 255, 255, tmp), 0, new Vector2(22, 30), num, SpriteEffects.None, 0);
+                        spriteBatch.Draw(getImage(score), new Vector2(365 + 17 * scale + tmp2, 266 - tmp3), null, new Color(255, 255, 255, tmp), 0, new Vector2(22, 30), scale, SpriteEffects.None, 0);
                     }
 
                 }

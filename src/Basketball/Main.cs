@@ -223,9 +223,9 @@ namespace MelraRel.Basketball
             // GetScreen can return null when no gameplay screen is open. In that case only the
             // menu state is saved.
             if (Screens.Count > 0) {    
-                GameplayScreen gs3 = (GameplayScreen)Screens.GetScreen ("GameplayScreen");
-                if (gs3 != null)
-                    gs3.SaveState();
+                GameplayScreen gameplayScreen = (GameplayScreen)Screens.GetScreen ("GameplayScreen");
+                if (gameplayScreen != null)
+                    gameplayScreen.SaveState();
             }
             StateManager.Shared.Set<VariableBank> ("variableBank", variableBank);
             if (Screens.FocusScreen != null) {
