@@ -43,7 +43,7 @@ namespace MelraRel.Basketball
             layer.ZIndex = 1;
             // A 480x800 black texture fills the portrait screen set in the constructor. It sits on
             // a layer with ZIndex 1 behind the text.
-            layer.AddChild(new Background { Image = Color.Black.ToTexture2D(((AEGame)this.Context).GraphicsDevice, 480, 800) });
+            layer.AddChild(new Background { Image = Color.Black.ToTexture2D(this.Context.GraphicsDevice, 480, 800) });
 
             base.LoadContent();
         }

@@ -302,7 +302,7 @@ namespace MelraRel.Basketball
             screen.BackKeyPressed += new EventHandler<CancelEventArgs>(highscoreScreen_BackKeyPressed);
             // Moves the ad to the bottom edge using the back buffer height; it is set back on
             // return through StateChanged.
-            global::Basketball.BasketballActivity.setAdPositionBottom((Context as AEGame).Graphics.PreferredBackBufferHeight);
+            global::Basketball.BasketballActivity.setAdPositionBottom(Context.Graphics.PreferredBackBufferHeight);
             Navigate(screen);
         }
 

@@ -218,7 +218,7 @@ namespace MelraRel.Basketball
 		private void SumitReleased (object sender, TouchEventArgs e)
 		{			
 			if (isSubmitTap) {		
-				BasketballActivity.setAdPositionBottom (((AEGame)this.Context).Graphics.PreferredBackBufferHeight);
+				BasketballActivity.setAdPositionBottom (this.Context.Graphics.PreferredBackBufferHeight);
 				AudioManager.Current.PlaySoundEffect ("button_click");
 
 				GameData data = new GameData ();
@@ -249,7 +249,7 @@ namespace MelraRel.Basketball
 				// returning here.
 				highscoreScreen.BackKeyPressed += highscoreScreen_BackKeyPressed;
 				// The banner moves to the bottom edge before the high-score screen takes over.
-				BasketballActivity.setAdPositionBottom (((AEGame)this.Context).Graphics.PreferredBackBufferHeight);
+				BasketballActivity.setAdPositionBottom (this.Context.Graphics.PreferredBackBufferHeight);
 				this.Navigate (highscoreScreen);
 			}
 		}

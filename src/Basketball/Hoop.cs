@@ -326,7 +326,7 @@ namespace MelraRel.Basketball
             if (variableBank.IsPlayVibrate )
             {
                 // Game.Activity is cast to an Android Context to get the system vibrator service.
-                var vibrator = (global::Android.OS.Vibrator)((global::Android.Content.Context)Game.Activity).GetSystemService(global::Android.Content.Context.VibratorService);
+                var vibrator = (global::Android.OS.Vibrator)Game.Activity.GetSystemService(global::Android.Content.Context.VibratorService);
                 vibrator.Vibrate(200);
             }
            

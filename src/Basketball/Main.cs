@@ -163,13 +163,13 @@ namespace MelraRel.Basketball
 		    
 			// LaunchCount counts launches separately from runCount. Both start from whatever Get
 			// returns for a missing key.
-			int LaunchCount= (int)StateManager.Shared.Get<int>("LaunchCount");
+			int LaunchCount= StateManager.Shared.Get<int>("LaunchCount");
 			StateManager.Shared.Set<int>("LaunchCount", LaunchCount+=1);
 
 			// Sound defaults to on until the player has stored a choice. The result is mirrored
 			// into variableBank so it is saved again on deactivation.
 			if(StateManager.Shared.Contains("IsPlaySound"))
-                AudioManager.Current.IsPlaySounds = (bool)StateManager.Shared.Get<bool>("IsPlaySound");
+                AudioManager.Current.IsPlaySounds = StateManager.Shared.Get<bool>("IsPlaySound");
             else
                 AudioManager.Current.IsPlaySounds=true;
             variableBank.IsPlaySound = AudioManager.Current.IsPlaySounds;

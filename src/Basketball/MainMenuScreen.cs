@@ -77,7 +77,7 @@ namespace MelraRel.Basketball
 			
 			// The ad is positioned from the back buffer height, so it sits at the bottom of the
 			// screen in this portrait layout.
-			global::Basketball.BasketballActivity.setAdPositionBottom((Context as AEGame).Graphics.PreferredBackBufferHeight);
+			global::Basketball.BasketballActivity.setAdPositionBottom(Context.Graphics.PreferredBackBufferHeight);
 
 			//add background
 			Layer bgLayer = CreateLayer();

@@ -63,11 +63,11 @@ namespace MelraRel.Basketball
             // A dedicated content manager lets UnloadContent release every texture and sound this
             // screen loaded, including the pressed-state textures loaded later in the Pressed
             // handlers.
-            contentManager = new ContentManager(((Game)Main.Current).Services, "Content");
+            contentManager = new ContentManager(Main.Current.Services, "Content");
             // The handler is detached in UnloadContent, so the subscription lasts only while this
             // screen's content is loaded.
             BackKeyPressed += new EventHandler<System.ComponentModel.CancelEventArgs>(Screen_BackKeyPressed);
-            global::Basketball.BasketballActivity.setAdPositionBottom((Context as AEGame).Graphics.PreferredBackBufferHeight);
+            global::Basketball.BasketballActivity.setAdPositionBottom(Context.Graphics.PreferredBackBufferHeight);
             // Clears the global restore flag each time the mode menu loads.
             Main.Current.restore = false;
             Layer backgroundLayer = CreateLayer();

@@ -45,7 +45,7 @@ namespace MelraRel.Basketball
         /// </summary>
         protected override void LoadContent()
         {
-            contentManager = new ContentManager(((Game)Main.Current).Services, "Content");
+            contentManager = new ContentManager(Main.Current.Services, "Content");
             BackKeyPressed += new EventHandler<System.ComponentModel.CancelEventArgs>(Screen_BackKeyPressed);
             // The activity's show and hide calls are paired: show when the pause menu loads, hide
             // on resume or back.

@@ -56,7 +56,7 @@ namespace MelraRel.Basketball
             MenuLayer.ZIndex = 2;
             // The ad is moved to the bottom edge here and set to the same value again in
             // UnloadContent, so closing the dialog leaves it at the bottom.
-            BasketballActivity.setAdPositionBottom((Context as MelraRel.Android.GameFramework.AEGame).Graphics.PreferredBackBufferHeight);
+            BasketballActivity.setAdPositionBottom(Context.Graphics.PreferredBackBufferHeight);
             this.BackKeyPressed += new EventHandler<CancelEventArgs>(Screen_BackKeyPressed);
             backgroundLayer.AddChild(new Background
             {
@@ -127,7 +127,7 @@ namespace MelraRel.Basketball
             // Current_Refreshed is never subscribed in the shown code, so removing it here only
             // matters if it was added somewhere else.
             RecommendGameManager.Current.Refreshed -= Current_Refreshed;
-            BasketballActivity.setAdPositionBottom((Context as MelraRel.Android.GameFramework.AEGame).Graphics.PreferredBackBufferHeight);
+            BasketballActivity.setAdPositionBottom(Context.Graphics.PreferredBackBufferHeight);
 
             // This releases every texture loaded through this manager, including the pressed-state
             // textures loaded on touch.

@@ -65,7 +65,7 @@ namespace MelraRel.Basketball
 
             backgroundLayer.AddChild(new Label
             {
-                Background = new Color(7, 8, 18, 180).ToTexture2D((Context as AEGame).GraphicsDevice, 1, 1),
+                Background = new Color(7, 8, 18, 180).ToTexture2D(Context.GraphicsDevice, 1, 1),
                 Width = 480,
                 Height = 800,
             });
