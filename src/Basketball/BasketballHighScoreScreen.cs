@@ -17,6 +17,7 @@ using MelraRel.WP7.GameFramework;
 using System.Collections.Generic;
 
 using MelraRel.Android.GameFramework.XNA.UI;
+using Basketball;
 
 namespace MelraRel.Basketball
 {
@@ -71,7 +72,7 @@ namespace MelraRel.Basketball
         {
             // Ad offset is 82 scaled by AEGame.min and rounded up, so 82 at scale 1 and 124 at
             // scale 1.5.
-            global::Basketball.BasketballActivity.setAdPosition((int)Math.Ceiling(82 * AEGame.min));
+            BasketballActivity.setAdPosition((int)Math.Ceiling(82 * AEGame.min));
 
             // Restores the ad position whenever this screen turns active again, since the online
             // screen moves it to the bottom.
@@ -156,7 +157,7 @@ namespace MelraRel.Basketball
         {
             if (e.CurrentState == ScreenState.Active)
             {
-                global::Basketball.BasketballActivity.setAdPosition((int)Math.Ceiling(82 * AEGame.min));
+                BasketballActivity.setAdPosition((int)Math.Ceiling(82 * AEGame.min));
             }
         }
 
@@ -302,7 +303,7 @@ namespace MelraRel.Basketball
             screen.BackKeyPressed += new EventHandler<CancelEventArgs>(highscoreScreen_BackKeyPressed);
             // Moves the ad to the bottom edge using the back buffer height; it is set back on
             // return through StateChanged.
-            global::Basketball.BasketballActivity.setAdPositionBottom(Context.Graphics.PreferredBackBufferHeight);
+            BasketballActivity.setAdPositionBottom(Context.Graphics.PreferredBackBufferHeight);
             Navigate(screen);
         }
 

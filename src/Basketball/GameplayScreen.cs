@@ -18,6 +18,7 @@ using MelraRel.Android.GameFramework.Input;
 using MelraRel.Android.GameFramework.XNA;
 using MelraRel.Basketball.Engine;
 using MelraRel.Basketball.util;
+using Basketball;
 
 namespace MelraRel.Basketball
 {
@@ -342,7 +343,7 @@ namespace MelraRel.Basketball
 
         protected override void LoadContent()
         {
-            ((global::Basketball.BasketballActivity)Microsoft.Xna.Framework.Game.Activity).isIsAdShowd = false;
+            ((BasketballActivity)Microsoft.Xna.Framework.Game.Activity).isIsAdShowd = false;
             if (MediaPlayer.State == MediaState.Playing)
             {
                 MediaPlayer.Stop();
@@ -1882,7 +1883,7 @@ namespace MelraRel.Basketball
             {
                 // Goal modes skip the level transition, because they have a single round judged on
                 // elapsed time.
-                global::Basketball.BasketballActivity.hide();
+                BasketballActivity.hide();
             }
             variableBank.beginShowLamp = false;
             variableBank.lightEffectFrame = 0;

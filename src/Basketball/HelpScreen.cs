@@ -12,6 +12,7 @@ using MelraRel.Android.GameFramework.UI.Control;
 using MelraRel.Android.GameFramework.XNA.Graphics;
 
 using Android.Content;
+using Basketball;
 
 namespace MelraRel.Basketball
 {
@@ -72,7 +73,7 @@ namespace MelraRel.Basketball
             // Scales the ad height by AEGame.min and rounds up to whole pixels. For example, a min
             // of 1.5 gives 1.5 * 82 = 123.
             int adHeight = (int)Math.Ceiling(AEGame.min * 82);
-            global::Basketball.BasketballActivity.setAdPosition(adHeight);
+            BasketballActivity.setAdPosition(adHeight);
 
             Arial_14_Font = contentManager.Load<SpriteFont>(Resources.F_Arial_14);
 

@@ -9,6 +9,7 @@ using MelraRel.Android.GameFramework;
 using MelraRel.Android.GameFramework.UI;
 using MelraRel.Android.GameFramework.XNA.Graphics;
 using MelraRel.Android.GameFramework.UI.Control;
+using Basketball;
 
 namespace MelraRel.Basketball
 {
@@ -68,7 +69,7 @@ namespace MelraRel.Basketball
 			BackKeyPressed += MenuScreen_BackKeyPressed;
 
 			//play bg sound
-			if (AudioManager.Current.IsPlaySounds && ! global::Basketball.BasketballActivity.isMusicActive())
+			if (AudioManager.Current.IsPlaySounds && ! BasketballActivity.isMusicActive())
 				if (MediaPlayer.State != MediaState.Playing)
 				{
 					MediaPlayer.Play((Context as Main).backgroundSong);
@@ -77,7 +78,7 @@ namespace MelraRel.Basketball
 			
 			// The ad is positioned from the back buffer height, so it sits at the bottom of the
 			// screen in this portrait layout.
-			global::Basketball.BasketballActivity.setAdPositionBottom(Context.Graphics.PreferredBackBufferHeight);
+			BasketballActivity.setAdPositionBottom(Context.Graphics.PreferredBackBufferHeight);
 
 			//add background
 			Layer bgLayer = CreateLayer();

@@ -11,6 +11,7 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input.Touch;
+using Basketball;
 
 namespace MelraRel.Basketball
 {
@@ -67,7 +68,7 @@ namespace MelraRel.Basketball
             // The handler is detached in UnloadContent, so the subscription lasts only while this
             // screen's content is loaded.
             BackKeyPressed += new EventHandler<System.ComponentModel.CancelEventArgs>(Screen_BackKeyPressed);
-            global::Basketball.BasketballActivity.setAdPositionBottom(Context.Graphics.PreferredBackBufferHeight);
+            BasketballActivity.setAdPositionBottom(Context.Graphics.PreferredBackBufferHeight);
             // Clears the global restore flag each time the mode menu loads.
             Main.Current.restore = false;
             Layer backgroundLayer = CreateLayer();

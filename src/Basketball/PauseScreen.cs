@@ -10,6 +10,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
+using Basketball;
 
 namespace MelraRel.Basketball
 {
@@ -49,8 +50,8 @@ namespace MelraRel.Basketball
             BackKeyPressed += new EventHandler<System.ComponentModel.CancelEventArgs>(Screen_BackKeyPressed);
             // The activity's show and hide calls are paired: show when the pause menu loads, hide
             // on resume or back.
-            global::Basketball.BasketballActivity.show();
-            global::Basketball.BasketballActivity.setAdPosition(0);
+            BasketballActivity.show();
+            BasketballActivity.setAdPosition(0);
             Layer backgroundLayer = CreateLayer();
             backgroundLayer.ZIndex = 1;
             Layer foregroundLayer = CreateLayer();
@@ -172,7 +173,7 @@ namespace MelraRel.Basketball
         /// </summary>
         private void resumeMenuEntry_Released(object sender, TouchEventArgs e)
         {
-            global::Basketball.BasketballActivity.hide();
+            BasketballActivity.hide();
             Main.Current.variableBank.IsPause = false;
             ExitScreen();
         }
@@ -273,7 +274,7 @@ namespace MelraRel.Basketball
         /// </summary>
         private void Screen_BackKeyPressed(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            global::Basketball.BasketballActivity.hide();
+            BasketballActivity.hide();
             Main.Current.variableBank.IsPause = false;
             ExitScreen();
         }
