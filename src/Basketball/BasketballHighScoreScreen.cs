@@ -147,8 +147,8 @@ namespace MelraRel.Basketball
             GlobalLayer.AddChild(onLineMenuEntry);
 
             // Must run after the three mode buttons exist, because ShowScore swaps their textures.
-            ShowScore(0);
-            this.currentShowScore = 0;
+            ShowScore(Config.MODE_CLASSIC_NO);
+            this.currentShowScore = Config.MODE_CLASSIC_NO;
 
             base.LoadContent();
         }
@@ -170,19 +170,19 @@ namespace MelraRel.Basketball
 
             switch (modeIndex)
             {
-                case 0:
+                case Config.MODE_CLASSIC_NO:
                     background.Image = contentManager.Load<Texture2D>(string.Format(Resources.T_bg_highscore_classic, "Classic"));
                     btnClassic.Background = contentManager.Load<Texture2D>(string.Format(Resources.T_btn_classic_on, "Classic"));
                     btn50.Background = contentManager.Load<Texture2D>(string.Format(Resources.T_btn_challenge50, "Classic"));
                     btn100.Background = contentManager.Load<Texture2D>(string.Format(Resources.T_btn_challenge100, "Classic"));
                     break;
-                case 1:
+                case Config.MODE_GOAL50_NO:
                     background.Image = contentManager.Load<Texture2D>(string.Format(Resources.T_bg_highscore_challenge, "Classic"));
                     btnClassic.Background = contentManager.Load<Texture2D>(string.Format(Resources.T_btn_classic, "Classic"));
                     btn50.Background = contentManager.Load<Texture2D>(string.Format(Resources.T_btn_challenge50_on, "Classic"));
                     btn100.Background = contentManager.Load<Texture2D>(string.Format(Resources.T_btn_challenge100, "Classic"));
                     break;
-                case 2:
+                case Config.MODE_GOAL100_NO:
                     background.Image = contentManager.Load<Texture2D>(string.Format(Resources.T_bg_highscore_challenge, "Classic"));
                     btnClassic.Background = contentManager.Load<Texture2D>(string.Format(Resources.T_btn_classic, "Classic"));
                     btn50.Background = contentManager.Load<Texture2D>(string.Format(Resources.T_btn_challenge50, "Classic"));
@@ -202,7 +202,7 @@ namespace MelraRel.Basketball
             {
                 var l = new Label();
                 // A time score of 95 shows as 01:35, whatever the device's time zone.
-                l.Text = (modeIndex == 0) ? data.Score.ToString() : converted.AddSeconds(data.Score).ToString("mm:ss");
+                l.Text = (modeIndex == Config.MODE_CLASSIC_NO) ? data.Score.ToString() : converted.AddSeconds(data.Score).ToString("mm:ss");
                 l.Color = Color.White;
                 // Rows are 37 pixels apart from y 276, so the eighth row sits at y 535.
                 l.Position = new Vector2(400, 276 + index * 37) + nickOffset;
@@ -349,7 +349,7 @@ namespace MelraRel.Basketball
         {
             (sender as Button).Background = contentManager.Load<Texture2D>(string.Format(Resources.T_btn_classic, "Classic"));
             // The pressed texture is reset here, then ShowScore sets the selected one.
-            ShowScore(0);
+            ShowScore(Config.MODE_CLASSIC_NO);
         }
 
         void btn50_Pressed(object sender, TouchEventArgs e)
@@ -362,7 +362,7 @@ namespace MelraRel.Basketball
         void btn50_Released(object sender, TouchEventArgs e)
         {
             (sender as Button).Background = contentManager.Load<Texture2D>(string.Format(Resources.T_btn_challenge50, "Classic"));
-            ShowScore(1);
+            ShowScore(Config.MODE_GOAL50_NO);
         }
         void btn100_Pressed(object sender, TouchEventArgs e)
         {
@@ -373,7 +373,7 @@ namespace MelraRel.Basketball
         void btn100_Released(object sender, TouchEventArgs e)
         {
             (sender as Button).Background = contentManager.Load<Texture2D>(string.Format(Resources.T_btn_challenge100, "Classic"));
-            ShowScore(2);
+            ShowScore(Config.MODE_GOAL100_NO);
         }
 
         /// <summary>
@@ -384,14 +384,14 @@ namespace MelraRel.Basketball
         {
             switch (currentShowScore)
             {
-                case 0:
-                    BasketLeaderboard.Current.Clear(Main.Current.GameModes[0]);
+                case Config.MODE_CLASSIC_NO:
+                    BasketLeaderboard.Current.Clear(Main.Current.GameModes[Config.MODE_CLASSIC_NO]);
                     break;
-                case 1:
-                    BasketLeaderboard.Current.Clear(Main.Current.GameModes[1]);
+                case Config.MODE_GOAL50_NO:
+                    BasketLeaderboard.Current.Clear(Main.Current.GameModes[Config.MODE_GOAL50_NO]);
                     break;
-                case 2:
-                    BasketLeaderboard.Current.Clear(Main.Current.GameModes[2]);
+                case Config.MODE_GOAL100_NO:
+                    BasketLeaderboard.Current.Clear(Main.Current.GameModes[Config.MODE_GOAL100_NO]);
                     break;
             }
 

@@ -90,12 +90,12 @@ namespace MelraRel.Basketball
 			modeFont = contentManager.Load<SpriteFont> (Resources.F_harlow50);
 
 			// ModeNo 1 and 2 pick the matching game mode. Any other value falls back to mode 0.
-			if (variableBank.ModeNo == 1) {
-				currentGameData = BasketLeaderboard.Current.GetLatest (Main.Current.GameModes [1]);
-			} else if (variableBank.ModeNo == 2) {
-				currentGameData = BasketLeaderboard.Current.GetLatest (Main.Current.GameModes [2]);
+			if (variableBank.ModeNo == Config.MODE_GOAL50_NO) {
+				currentGameData = BasketLeaderboard.Current.GetLatest (Main.Current.GameModes [Config.MODE_GOAL50_NO]);
+			} else if (variableBank.ModeNo == Config.MODE_GOAL100_NO) {
+				currentGameData = BasketLeaderboard.Current.GetLatest (Main.Current.GameModes [Config.MODE_GOAL100_NO]);
 			} else {
-				currentGameData = BasketLeaderboard.Current.GetLatest (Main.Current.GameModes [0]);
+				currentGameData = BasketLeaderboard.Current.GetLatest (Main.Current.GameModes [Config.MODE_CLASSIC_NO]);
 			}
 				
 			var bgLayer = CreateLayer ();
@@ -223,12 +223,12 @@ namespace MelraRel.Basketball
 
 				GameData data = new GameData ();
 
-				if (variableBank.ModeNo == 1) {
-					data.Mode = Main.Current.GameModes [1];
-				} else if (variableBank.ModeNo == 2) {
-					data.Mode = Main.Current.GameModes [2];
+				if (variableBank.ModeNo == Config.MODE_GOAL50_NO) {
+					data.Mode = Main.Current.GameModes [Config.MODE_GOAL50_NO];
+				} else if (variableBank.ModeNo == Config.MODE_GOAL100_NO) {
+					data.Mode = Main.Current.GameModes [Config.MODE_GOAL100_NO];
 				} else {
-					data.Mode = Main.Current.GameModes [0];	
+					data.Mode = Main.Current.GameModes [Config.MODE_CLASSIC_NO];	
 				}
 
 				// The submitted value is the best result, which may be this round's result if it
@@ -363,7 +363,7 @@ namespace MelraRel.Basketball
 				spriteBatch.DrawString (modeFont, converted.AddSeconds (currentGameData.Score).ToString ("mm:ss"), new Vector2 (290, 195), new Color (238,137,0));
 				spriteBatch.DrawString (normalFont, converted.AddSeconds (highestScore).ToString("mm:ss"), new Vector2 (302, 263), Color.White);
 				// The timed modes show a fixed target: 50 for mode 1 and 100 otherwise.
-				spriteBatch.DrawString (normalFont, variableBank.ModeNo == 1 ? "050" : "100", new Vector2 (302, 300), Color.White);
+				spriteBatch.DrawString (normalFont, variableBank.ModeNo == Config.MODE_GOAL50_NO ? "050" : "100", new Vector2 (302, 300), Color.White);
 				spriteBatch.DrawString (normalFont, currentGameData.Missed.ToString (), new Vector2 (302, 334), Color.White);
 			}
 			// FG is held as accuracy times 1000, and the % format multiplies by 100 again. For

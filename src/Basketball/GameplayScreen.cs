@@ -268,7 +268,7 @@ namespace MelraRel.Basketball
             Main.Current.ResetElapsedTime();
             // Goal modes (ModeNo 1 and 2) use the "Goal" background and, below, the "Lining" net
             // regardless of the current mode.
-            string bgName = (variableBank.ModeNo == 1 || variableBank.ModeNo == 2) ? "Goal" : Config.CurrentMode;
+            string bgName = (variableBank.ModeNo == Config.MODE_GOAL50_NO || variableBank.ModeNo == Config.MODE_GOAL100_NO) ? "Goal" : Config.CurrentMode;
 
 
             PerspectiveTransform.setPerspective(Config.screenMinSide, Config.BACKWALL_WIDTH_PERSPECTIVE_RATIO * Config.screenMinSide,
@@ -365,17 +365,17 @@ namespace MelraRel.Basketball
 
             #region Game Content
             BasketGameData highestData;
-            if (variableBank.ModeNo == 1)
+            if (variableBank.ModeNo == Config.MODE_GOAL50_NO)
             {
-                highestData = BasketLeaderboard.Current.GetHighest(Main.Current.GameModes[1]);
+                highestData = BasketLeaderboard.Current.GetHighest(Main.Current.GameModes[Config.MODE_GOAL50_NO]);
             }
-            else if (variableBank.ModeNo == 2)
+            else if (variableBank.ModeNo == Config.MODE_GOAL100_NO)
             {
-                highestData = BasketLeaderboard.Current.GetHighest(Main.Current.GameModes[2]);
+                highestData = BasketLeaderboard.Current.GetHighest(Main.Current.GameModes[Config.MODE_GOAL100_NO]);
             }
             else
             {
-                highestData = BasketLeaderboard.Current.GetHighest(Main.Current.GameModes[0]);
+                highestData = BasketLeaderboard.Current.GetHighest(Main.Current.GameModes[Config.MODE_CLASSIC_NO]);
             }
             if (highestData == null)
             {
@@ -453,7 +453,7 @@ namespace MelraRel.Basketball
             for (int i = 0; i < texture2dBall.Length; i++)
             {
                 texture2dBall[i] = contentManager.Load<Texture2D>(string.Format(Resources.T_basketball,
-                    variableBank.ModeNo == 2 ? "Lining" : Config.CurrentMode, i + 1));
+                    variableBank.ModeNo == Config.MODE_GOAL100_NO ? "Lining" : Config.CurrentMode, i + 1));
             }
             shadow = this.Get<Texture2D>("game", "shadow");
 
@@ -494,7 +494,7 @@ namespace MelraRel.Basketball
             #region Scoreboard
             _2PointTexture = this.Get<Texture2D>("game", "_2PointTexture");
             _3PointTexture = this.Get<Texture2D>("game", "_3PointTexture");
-            scoreBoxTexture = contentManager.Load<Texture2D>(string.Format(Resources.T_bg_score, (variableBank.ModeNo == 1 || variableBank.ModeNo == 2) ? "Goal" : Config.CurrentMode));
+            scoreBoxTexture = contentManager.Load<Texture2D>(string.Format(Resources.T_bg_score, (variableBank.ModeNo == Config.MODE_GOAL50_NO || variableBank.ModeNo == Config.MODE_GOAL100_NO) ? "Goal" : Config.CurrentMode));
             comeTexture = this.Get<Texture2D>("game", "comeTexture");
 
             gameOverTexture = this.Get<Texture2D>("game", "gameOverTexture");
@@ -518,11 +518,11 @@ namespace MelraRel.Basketball
                     variableBank.Level = 1;
                 }
                 Config.Level = variableBank.Level;
-                if (variableBank.ModeNo == 1)
+                if (variableBank.ModeNo == Config.MODE_GOAL50_NO)
                 {
                     goalScore = 50;
                 }
-                else if (variableBank.ModeNo == 2)
+                else if (variableBank.ModeNo == Config.MODE_GOAL100_NO)
                 {
                     goalScore = 100;
                 }
@@ -1329,13 +1329,13 @@ namespace MelraRel.Basketball
                         gameDataSaved = true;
                         // Step 1, Create a BasketGameData object
                         BasketGameData data = new BasketGameData();
-                        if (variableBank.ModeNo == 1)
+                        if (variableBank.ModeNo == Config.MODE_GOAL50_NO)
                         {
                             // Goal modes record elapsed seconds as the score, so less is better
                             // there.
                             data.Score = variableBank.Time;
                         }
-                        else if (variableBank.ModeNo == 2)
+                        else if (variableBank.ModeNo == Config.MODE_GOAL100_NO)
                         {
                             data.Score = variableBank.Time;
                         }
@@ -1363,20 +1363,20 @@ namespace MelraRel.Basketball
                         }
 
                         BasketGameData highestData;
-                        if (variableBank.ModeNo == 1)
+                        if (variableBank.ModeNo == Config.MODE_GOAL50_NO)
                         {
-                            highestData = BasketLeaderboard.Current.GetHighest(Main.Current.GameModes[1]);
-                            data.Mode = Main.Current.GameModes[1];
+                            highestData = BasketLeaderboard.Current.GetHighest(Main.Current.GameModes[Config.MODE_GOAL50_NO]);
+                            data.Mode = Main.Current.GameModes[Config.MODE_GOAL50_NO];
                         }
-                        else if (variableBank.ModeNo == 2)
+                        else if (variableBank.ModeNo == Config.MODE_GOAL100_NO)
                         {
-                            highestData = BasketLeaderboard.Current.GetHighest(Main.Current.GameModes[2]);
-                            data.Mode = Main.Current.GameModes[2];
+                            highestData = BasketLeaderboard.Current.GetHighest(Main.Current.GameModes[Config.MODE_GOAL100_NO]);
+                            data.Mode = Main.Current.GameModes[Config.MODE_GOAL100_NO];
                         }
                         else
                         {
-                            highestData = BasketLeaderboard.Current.GetHighest(Main.Current.GameModes[0]);
-                            data.Mode = Main.Current.GameModes[0];
+                            highestData = BasketLeaderboard.Current.GetHighest(Main.Current.GameModes[Config.MODE_CLASSIC_NO]);
+                            data.Mode = Main.Current.GameModes[Config.MODE_CLASSIC_NO];
                         }
                         if (highestData == null)
                         {
@@ -1414,7 +1414,7 @@ namespace MelraRel.Basketball
             else
             {
                 spriteBatch.DrawString(scoreFont, string.Format("{0}", variableBank.Score.ToString("000")), scorePosition2, color);
-                spriteBatch.DrawString(smallScoreFont, variableBank.ModeNo == 1 ? "050" : "100", goalScorePos2, new Color(255, 173, 69));
+                spriteBatch.DrawString(smallScoreFont, variableBank.ModeNo == Config.MODE_GOAL50_NO ? "050" : "100", goalScorePos2, new Color(255, 173, 69));
                 // Time is seconds from the Unix epoch, shown as mm:ss.
                 spriteBatch.DrawString(timeFont40, converted.AddSeconds(variableBank.Time).ToString("mm:ss"), timePosition2, color);
             }
@@ -1844,12 +1844,12 @@ namespace MelraRel.Basketball
         {
             transition = new TransitionScreen(this);           
            
-            if (variableBank.ModeNo == 1)
+            if (variableBank.ModeNo == Config.MODE_GOAL50_NO)
             {
                 goalScore = 50;
                 variableBank.Time = 0;
             }
-            else if (variableBank.ModeNo == 2)
+            else if (variableBank.ModeNo == Config.MODE_GOAL100_NO)
             {
                 goalScore = 100;
                 variableBank.Time = 0;

@@ -136,14 +136,14 @@ namespace MelraRel.Basketball
 
             // Each mode has an index, a leaderboard key and a display name. Classic ranks higher
             // scores first. The two challenges are timed, so lower stopwatch times rank first.
-            GameModes = new GameMode [] { new GameMode (0, "Basketball_Score_Android", Resources.M_classic, Order.Descending, ScoreFormat.NoFormating) ,
-                new GameMode (1, "Basketball_50_Android", Resources.M_challenge50, Order.Ascending, ScoreFormat.UseStopwatch),
-                new GameMode (2, "Basketball_100_Android", Resources.M_challenge100, Order.Ascending, ScoreFormat.UseStopwatch)
+            GameModes = new GameMode [] { new GameMode (Config.MODE_CLASSIC_NO, "Basketball_Score_Android", Resources.M_classic, Order.Descending, ScoreFormat.NoFormating) ,
+                new GameMode (Config.MODE_GOAL50_NO, "Basketball_50_Android", Resources.M_challenge50, Order.Ascending, ScoreFormat.UseStopwatch),
+                new GameMode (Config.MODE_GOAL100_NO, "Basketball_100_Android", Resources.M_challenge100, Order.Ascending, ScoreFormat.UseStopwatch)
                     
             };
             // Classic is the default, which matches Config.CurrentMode set in the constructor.
-            CurrentGameMode = GameModes [0];
-            RecommendGameManager.Initialize (GraphicsDevice, id: 16);
+            CurrentGameMode = GameModes [Config.MODE_CLASSIC_NO];
+            RecommendGameManager.Initialize (GraphicsDevice, id: Config.APP_ID);
         }
 
         #endregion
@@ -290,7 +290,7 @@ namespace MelraRel.Basketball
         private void InitializeLeaderBoard ()
         {
             // This id matches the one passed to RecommendGameManager in LoadContent.
-            Leaderboard.Current.HighScoreAppId = 16;
+            Leaderboard.Current.HighScoreAppId = Config.APP_ID;
             Leaderboard.Current.Initialize ();
         }
         #endregion

@@ -215,7 +215,7 @@ namespace MelraRel.Basketball
 			// The rating prompt fires only when the stored run count is exactly 5 and no prompt
 			// has been recorded. The flag is saved before the popup is shown, so it appears at
 			// most once even if the app is closed right away.
-			if (runCount == 5 && !isRating)
+			if (runCount == Config.RATING_COUNT && !isRating)
 			{
 				// The popup is deferred to Update because this screen is still loading here.
 				isShow = true;

@@ -140,7 +140,7 @@ namespace MelraRel.Basketball
                 // Modes 1, 3 and 4 all use the "Classic" mode string and differ only in ModeNo (0,
                 // 1, 2); mode 2 shares ModeNo 0 with mode 1 but uses "Lining".
                 Config.CurrentMode = "Classic";
-                Main.Current.variableBank.ModeNo = 0;
+                Main.Current.variableBank.ModeNo = Config.MODE_CLASSIC_NO;
                 Navigate(new GameplayScreen());
             }            
         }
@@ -152,7 +152,7 @@ namespace MelraRel.Basketball
             if (isMode2Tap == true)
             {
                 AudioManager.Current.PlaySoundEffect("button_click");
-                Main.Current.variableBank.ModeNo = 0;
+                Main.Current.variableBank.ModeNo = Config.MODE_CLASSIC_NO;
                 Config.CurrentMode = "Lining";
                 Navigate(new GameplayScreen());
             }
@@ -165,7 +165,7 @@ namespace MelraRel.Basketball
             if (isMode3Tap == true)
             {
                 AudioManager.Current.PlaySoundEffect("button_click");
-                Main.Current.variableBank.ModeNo = 1;
+                Main.Current.variableBank.ModeNo = Config.MODE_GOAL50_NO;
                 Config.CurrentMode = "Classic";
                 Navigate(new GameplayScreen());
             }
@@ -178,7 +178,7 @@ namespace MelraRel.Basketball
             if (isMode4Tap == true)
             {
                 AudioManager.Current.PlaySoundEffect("button_click");
-                Main.Current.variableBank.ModeNo = 2;
+                Main.Current.variableBank.ModeNo = Config.MODE_GOAL100_NO;
                 Config.CurrentMode = "Classic";
                 Navigate(new GameplayScreen());
             }

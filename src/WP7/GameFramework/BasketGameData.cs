@@ -33,7 +33,7 @@ namespace MelraRel.WP7.GameFramework
             // stored entry by this value, so it serves as the entry's key.
             Timestamp = (long)(DateTime.Now - new DateTime(2000, 1, 1)).TotalSeconds;
 			//Mode = default to classic
-			Mode = Basketball.Main.Current.GameModes[0];
+			Mode = Basketball.Main.Current.GameModes[Basketball.Config.MODE_CLASSIC_NO];
         }
     }
 }
