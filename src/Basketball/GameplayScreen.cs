@@ -206,18 +206,14 @@ namespace MelraRel.Basketball
             if (right_network != null)            {
                 for (int i = 0; i < 3; i++)  {
                     if (right_network[i] != null)   {
-                        Texture2D texture = right_network[i];
-                        texture.Dispose();
-                        texture = null;
+                        right_network[i].Dispose();
                     }
                 }
             }
             if (left_network != null)     {
                 for (int i = 0; i < 3; i++)          {
                     if (left_network[i] != null)      {
-                        Texture2D texture = left_network[i];
-                        texture.Dispose();
-                        texture = null;
+                        left_network[i].Dispose();
                     }
                 }
             }
@@ -280,18 +276,14 @@ namespace MelraRel.Basketball
             if (right_network != null) {
                 for (int i = 0; i < 3; i++) {
                     if (right_network[i] != null) {
-                        Texture2D texture = right_network[i];
-                        texture.Dispose();
-                        texture = null;
+                        right_network[i].Dispose();
                     }
                 }
             }
             if (left_network != null) {
                 for (int i = 0; i < 3; i++) {
                     if (left_network[i] != null) {
-                        Texture2D texture = left_network[i];
-                        texture.Dispose();
-                        texture = null;
+                        left_network[i].Dispose();
                     }
                 }
             }

@@ -285,7 +285,7 @@ namespace MelraRel.Basketball
 
                 // A frame index of 0 to 62 divided by 4 gives 0 to 15, which maps to the fields
                 // f1110061 to f1110076; a larger index would name a missing field and fail.
-                Texture2D texturetemp = (Texture2D)this.GetType().GetField("f11100" + (61 + (variableBank.doubleTimeIndex / 4))).GetValue(this); spriteBatch.Draw(texturetemp, new Vector2(hoopTopLeftScreenPosition.x - 26 * Config.HOOP_SCALE, 217), null, Color.White, 0, Vector2.Zero, Config.HOOP_SCALE, SpriteEffects.None, 1);
+                spriteBatch.Draw((Texture2D)this.GetType().GetField("f11100" + (61 + (variableBank.doubleTimeIndex / 4))).GetValue(this), new Vector2(hoopTopLeftScreenPosition.x - 26 * Config.HOOP_SCALE, 217), null, Color.White, 0, Vector2.Zero, Config.HOOP_SCALE, SpriteEffects.None, 1);
                 // After 3 s of double time the clock goes back to 0, so the next cheer needs
                 // another 27 s of active play.
                 if (thisTime > 3000)
